@@ -1,0 +1,39 @@
+namespace AnimationOrTween
+{
+	public enum Direction
+	{
+		/// <summary>
+		/// Reverse is -1, so Toggle is 0 and Forward is 1.
+		/// </summary>
+		Reverse = -1,
+		Toggle,
+		Forward,
+	}
+	public enum Trigger {
+		OnClick,
+		OnHover,
+		OnPress,
+		OnHoverTrue,
+		OnHoverFalse,
+		OnPressTrue,
+		OnPressFalse,
+		OnActivate,
+		OnActivateTrue,
+		OnActivateFalse,
+		OnDoubleClick,
+		OnSelect,
+		OnSelectTrue,
+		OnSelectFalse,
+	}
+	public enum EnableCondition
+	{
+		DoNothing,
+		EnableThenPlay,
+	}
+	public enum DisableCondition
+	{
+		DisableAfterReverse = -1,
+		DoNotDisable = 0,
+		DisableAfterForward = 1,
+	}
+}

@@ -889,6 +889,8 @@ public class ButtonFuntion : MonoBehaviour {
         windowManerger.ModelSeriesBanner.SetActive(false);
         windowManerger.TopMidText.GetComponent<UnityEngine.UI.Text>().text = "模型";
         windowManerger.ModelWindow.SetActive(true);
+        ItemInfo info = windowManerger.ModelWindow.GetComponent<ItemInfo>(), self = GetComponent<ItemInfo>();
+        info.url = self.url; info.AssetName = self.AssetName; info.version = self.version;
         
     }
 

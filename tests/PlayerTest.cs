@@ -19,7 +19,7 @@ public abstract class PlayerTest
 	{
 		WebApplication app = Server.Build(new[] { "--urls", "http://127.0.0.1:0", "--Logging:LogLevel:Default", "None" });
 		app.Start();
-		HttpClient.DefaultProxy = new WebProxy(app.Urls.First());
+		HttpClient.DefaultProxy = new WebProxy(app.Urls.First()) { BypassProxyOnLocal = true };
 	}
 
 	protected PlayerTest()

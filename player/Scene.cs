@@ -112,7 +112,7 @@ public static class Scene
 		buttons.Message = With<Text>("SignMessage", buttons.SignWindow);
 		windows.SignCompleteWindow = New("SignCompleteWindow", null, false);
 		buttons.MessageBox = New("MessageBox", null, false);
-		New("EmailMessage", buttons.MessageBox, false);
+		New("Close", New("EmailMessage", buttons.MessageBox, false));
 		buttons.ProfileWindow = New("ProfileWindow", null, false);
 		buttons.NeedLoginMessage = New("NeedLoginMessage");
 		buttons.QuitWindow = New("QuitWindow", null, false);

@@ -20,6 +20,8 @@ public class ServerJobTests : PlayerTest
 		Assert.Equal(Color.red.r, Get<Text>("SignMessage").color.r);
 		Run("type SignWindow/Password 12345678", "type PasswordAgain 12345678", "send ButtonFunction Sign", "frames 30");
 		Assert.True(Named("MessageBox/EmailMessage").activeInHierarchy);
+		Run("send ButtonFunction UnActiveSelf Close");
+		Assert.False(Named("MessageBox").activeSelf);
 		Assert.Equal("login_success", Service("op=mlogin&fb_id=" + user + "&pswd=12345678"));
 	}
 
@@ -88,7 +90,7 @@ public class ServerJobTests : PlayerTest
 		Assert.Equal(50, model.transform.eulerAngles.y);
 		string cached = Directory.GetFiles(Path.Combine(Data, "Cache")).Single();
 		File.WriteAllText(cached, "103_BABY Untagged FromCache");
-		Run("send ButtonFunction ModelWindow", "send ButtonFunction LoadModel Load", "frames 30");
+		Run("send ScrollView/Content/103_BABY ModelWindow", "send ButtonFunction LoadModel Load", "frames 30");
 		Assert.Equal("FromCache", Get<GameObjectManerger>("GameObjectManerger").ObjectList[1].transform.GetChild(0).gameObject.name);
 	}
 

@@ -49,6 +49,7 @@ public class AlbumImageControl : MonoBehaviour
 
 					//开始时第二只手指点击的位置
 					if (Input.GetTouch (1).phase == TouchPhase.Began) {
+							StartPoint = Input.GetTouch (0).position;
 							StartPoint2 = Input.GetTouch (1).position;
 							// The distance is set only when the second finger begins, so the
 							// baseline follows the latest two-finger start.
@@ -109,7 +110,7 @@ public class AlbumImageControl : MonoBehaviour
 
 	void Move()
 	{
-		if (Input.GetTouch (0).phase  == TouchPhase.Began) {
+		if (Input.GetTouch (0).phase  == TouchPhase.Began || Input.GetTouch (1).phase == TouchPhase.Began) {
 			MoveMidPosition= new Vector2((Input.GetTouch(0).position.x+Input.GetTouch(1).position.x)/2,(Input.GetTouch(0).position.y+Input.GetTouch(1).position.y)/2);
 		}
 		Vector2 TouchMidPosition=new Vector2((Input.GetTouch(0).position.x+Input.GetTouch(1).position.x)/2,(Input.GetTouch(0).position.y+Input.GetTouch(1).position.y)/2);

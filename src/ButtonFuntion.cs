@@ -527,14 +527,15 @@ public class ButtonFuntion : MonoBehaviour {
 	IEnumerator DeleteFavoriteFunction(GameObject target){
 	        string url = target.GetComponent<ItemInfo>().url;
 		
-		WWW www = new WWW( "http://service.example/wshim.php?op=mfd&fb_id=" + PlayerPrefs.GetString("ID") + "&info_url="+ url);
+		WWW www = new WWW( "http://service.example/wshim.php?op=mfd&fb_id=" + WWW.EscapeURL(PlayerPrefs.GetString("ID")) + "&info_url="+ WWW.EscapeURL(url));
 		
 		yield return www;
 		
 		
 		print(www.url);
 		
-		Destroy(target);
+		if (www.error == null)
+			Destroy(target);
 		DeleteFavoriteWindow.SetActive(false);
 	}
 	
@@ -725,7 +726,7 @@ public class ButtonFuntion : MonoBehaviour {
     //傳送註冊/登入訊息協成
     IEnumerator LoginSign(string op, string Id, string ps)
     {
-        WWW www = new WWW( "http://service.example/wshim.php/?op=" + op + "&fb_id=" + Id + "&pswd=" + ps);
+        WWW www = new WWW( "http://service.example/wshim.php/?op=" + op + "&fb_id=" + WWW.EscapeURL(Id) + "&pswd=" + WWW.EscapeURL(ps));
         
         yield return www;
 

@@ -77,10 +77,10 @@ public class CachingLoad : MonoBehaviour {
                 }
                 
                     AssetBundle bundle = www.assetBundle;
-                    request = bundle.LoadAsync(AssetName, typeof(GameObject));
+                    AssetBundleRequest load = request = bundle.LoadAsync(AssetName, typeof(GameObject));
                     ProgressWindow.transform.FindChild("Message").GetComponent<Text>().text = "產生模型";
                     yield return request;
-                    GameObject OBJ = request.asset as GameObject;
+                    GameObject OBJ = load.asset as GameObject;
                     // The asset is cast with "as" and not checked, so a wrong AssetName gives null
                     // and Instantiate fails.
                     GameObject NewObject = Instantiate(OBJ) as GameObject;

@@ -27,7 +27,7 @@ public class FavoritManager : MonoBehaviour {
 	//刪除被標為 nullItem 的項目,再重新讀取我的最愛
 	IEnumerator ReLoadAll() {
 		foreach (GameObject item in UsedItem.FindAll(used => used.name == "nullItem")) {
-			WWW www = new WWW("http://service.example/wshim.php?op=mfd&fb_id=" + PlayerPrefs.GetString("ID") + "&info_url=" + item.GetComponent<ItemInfo>().url);
+			WWW www = new WWW("http://service.example/wshim.php?op=mfd&fb_id=" + WWW.EscapeURL(PlayerPrefs.GetString("ID")) + "&info_url=" + WWW.EscapeURL(item.GetComponent<ItemInfo>().url));
 			yield return www;
 		}
 		GameObject.Find("JsonLoader").SendMessage("LoadFavorite");

@@ -26,13 +26,13 @@ public class JsonLoader : MonoBehaviour {
 
 	//加入我的最愛
 	IEnumerator AddFavorite(string url) {
-		WWW www = new WWW(ServiceUrl + "mfa&fb_id=" + PlayerPrefs.GetString("ID") + "&info_url=" + url);
+		WWW www = new WWW(ServiceUrl + "mfa&fb_id=" + WWW.EscapeURL(PlayerPrefs.GetString("ID")) + "&info_url=" + WWW.EscapeURL(url));
 		yield return www;
 	}
 
 	//讀取我的最愛並換掉舊的項目
 	IEnumerator LoadFavorite() {
-		WWW www = new WWW(ServiceUrl + "mfl&fb_id=" + PlayerPrefs.GetString("ID"));
+		WWW www = new WWW(ServiceUrl + "mfl&fb_id=" + WWW.EscapeURL(PlayerPrefs.GetString("ID")));
 		yield return www;
 		List<object> favorites = MiniJSON.Json.Deserialize(www.text) as List<object>;
 		GameObject favoriteList = SeriesItem.GetComponent<SeriesItemManeger>().SeriesList[0];

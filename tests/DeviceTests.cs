@@ -33,6 +33,10 @@ public class DeviceTests : PlayerTest
 		Assert.Equal(new Vector3(700, 1, 350), image.localScale);
 		Gesture(1, step => (500 + 30 * step) + " 300 " + (600 + 30 * step) + " 300");
 		Assert.True(image.position.x > 0);
+		float x = image.position.x;
+		Gesture(3, step => step == 0 ? "100 300" : (100 + 30 * step) + " 300 " + (200 + 30 * step) + " 300");
+		Assert.Equal(x + 2 * 10f / 30, image.position.x, 4);
+		Assert.Equal(new Vector3(700, 1, 350), image.localScale);
 		Run("send ButtonFunction AlbumImageCheck");
 		Assert.False(Get<AlbumImageControl>("AlbumImageControl").CanControl);
 		Assert.False(Named("AlbumImageCheck").activeSelf);

@@ -52,12 +52,17 @@ public abstract class PlayerTest
 	/// <summary>A new account on the server, with these favourites, logged in through the login window.</summary>
 	protected static string LogIn(params string[] favorites)
 	{
-		string user = Guid.NewGuid().ToString("N") + "@mail.com";
-		Service("op=mreg&fb_id=" + user + "&pswd=12345678");
-		foreach (string asset in favorites) Service("op=mfa&fb_id=" + user + "&info_url=" + ModelUrl(asset));
-		Run("type LoginWindow/Account " + user, "type LoginWindow/Password 12345678", "send ButtonFunction Login", "frames 30");
+		string user = Guid.NewGuid().ToString("N") + "+ar@mail.com";
+		Service("op=mreg&fb_id=" + Uri.EscapeDataString(user) + "&pswd=" + Uri.EscapeDataString(Password));
+		foreach (string asset in favorites) Service("op=mfa&fb_id=" + Uri.EscapeDataString(user) + "&info_url=" + ModelUrl(asset));
+		Run("type LoginWindow/Account " + user, "type LoginWindow/Password " + Password, "send ButtonFunction Login", "frames 30");
 		return user;
 	}
+
+	/// <summary>A password that the query string would cut or change if it were not escaped.</summary>
+	protected const string Password = "pass&word+1#";
+
+	protected static string Favorites(string user) => Service("op=mfl&fb_id=" + Uri.EscapeDataString(user));
 
 	protected static string ModelUrl(string asset) => "http://models.example//3d/models3d/" + asset + ".zip";
 

@@ -18,11 +18,11 @@ public class ServerJobTests : PlayerTest
 		Run("type SignWindow/Password 12345678", "type PasswordAgain 87654321", "send ButtonFunction Sign");
 		Assert.Equal("密碼輸入不一致請重新輸入!", Get<Text>("SignMessage").text);
 		Assert.Equal(Color.red.r, Get<Text>("SignMessage").color.r);
-		Run("type SignWindow/Password 12345678", "type PasswordAgain 12345678", "send ButtonFunction Sign", "frames 30");
+		Run("type SignWindow/Password " + Password, "type PasswordAgain " + Password, "send ButtonFunction Sign", "frames 30");
 		Assert.True(Named("MessageBox/EmailMessage").activeInHierarchy);
 		Run("send ButtonFunction UnActiveSelf Close");
 		Assert.False(Named("MessageBox").activeSelf);
-		Assert.Equal("login_success", Service("op=mlogin&fb_id=" + user + "&pswd=12345678"));
+		Assert.Equal("login_success", Service("op=mlogin&fb_id=" + user + "&pswd=" + Uri.EscapeDataString(Password)));
 	}
 
 	[Fact]
@@ -129,7 +129,7 @@ public class ServerJobTests : PlayerTest
 		string user = LogIn();
 		LoadModel("205_HOUSE");
 		Run("send ButtonFunction AddFavorit 205_HOUSE", "frames 30");
-		Assert.Contains("\"AssetName\":\"205_HOUSE\"", Service("op=mfl&fb_id=" + user));
+		Assert.Contains("\"AssetName\":\"205_HOUSE\"", Favorites(user));
 	}
 
 	[Fact]
@@ -143,7 +143,7 @@ public class ServerJobTests : PlayerTest
 		Run("send ButtonFunction DeleteFavorite", "frames 30");
 		Assert.Equal(0, Named(Grid).transform.childCount);
 		Assert.False(Named("DeleteFavoriteWindow").activeSelf);
-		Assert.Equal("[]", Service("op=mfl&fb_id=" + user));
+		Assert.Equal("[]", Favorites(user));
 	}
 
 	[Fact]
@@ -156,7 +156,7 @@ public class ServerJobTests : PlayerTest
 		Run("click " + Grid + "/103_BABY");
 		Assert.True(Named(Grid + "/103_BABY/DeletingIconFront").activeSelf);
 		Run("send ButtonFunction SendDeleteOBJ", "frames 30");
-		Assert.DoesNotContain("103_BABY", Service("op=mfl&fb_id=" + user));
+		Assert.DoesNotContain("103_BABY", Favorites(user));
 		Assert.Equal("205_HOUSE", Named(Grid).transform.GetChild(0).gameObject.name);
 		Assert.Equal(1, Named(Grid).transform.childCount);
 		Run("send CancelDeleteMode OutDeleteFavoriteMode");

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
@@ -23,6 +24,8 @@ namespace UnityEngine
 		public byte[] bytes { get; private set; } = new byte[0];
 
 		public WWW(string url) : this(url, null) { }
+
+		public static string EscapeURL(string s) => WebUtility.UrlEncode(s);
 
 		WWW(string url, string cacheFile)
 		{
@@ -104,11 +107,11 @@ namespace UnityEngine
 	{
 		readonly int frame = Engine.frameCount;
 		public Object asset { get; internal set; }
-		public bool isDone { get; private set; }
+		public bool isDone => Engine.frameCount > frame;
 		public float progress => isDone ? 1 : 0;
 
-		// Done when the coroutines of the next frame are resumed, after that frame's Update.
-		internal override bool keepWaiting => !(isDone |= Engine.frameCount > frame);
+		// Done from the start of the next frame, so that frame's Update sees it before coroutines resume.
+		internal override bool keepWaiting => !isDone;
 	}
 
 	public class Texture : Object

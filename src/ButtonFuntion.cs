@@ -118,17 +118,17 @@ public class ButtonFuntion : MonoBehaviour {
 	}
 
     void tutorial() {
-        GameObject self = transform.Find("Texture").gameObject;
-        List<GameObject> end = GameObject.Find("WindowManerger").GetComponent<WindowManarger>().tutorialWord;
+        GameObject pageTexture = transform.Find("Texture").gameObject;
+        List<GameObject> tutorialWord = GameObject.Find("WindowManerger").GetComponent<WindowManarger>().tutorialWord;
         //不是第九頁
-        if (self.GetComponent<UISprite>().spriteName != "9")
+        if (pageTexture.GetComponent<UISprite>().spriteName != "9")
         {
-            int prvePage = int.Parse( self.GetComponent<UISprite>().spriteName);
-            GameObject.Find("tutorial").transform.FindChild(prvePage.ToString()).gameObject.SetActive(false);
-            end[prvePage].SetActive(false);
-            end[prvePage + 1].SetActive(true);
+            int prevPage = int.Parse( pageTexture.GetComponent<UISprite>().spriteName);
+            GameObject.Find("tutorial").transform.FindChild(prevPage.ToString()).gameObject.SetActive(false);
+            tutorialWord[prevPage].SetActive(false);
+            tutorialWord[prevPage + 1].SetActive(true);
 
-            self.GetComponent<UISprite>().spriteName = (prvePage+1).ToString();
+            pageTexture.GetComponent<UISprite>().spriteName = (prevPage+1).ToString();
             
         }
         else {
@@ -218,16 +218,16 @@ public class ButtonFuntion : MonoBehaviour {
 		ModelLoader.GetComponent<CachingLoad>().AssetName = ClickedOBJ.name;
 		ModelLoader.GetComponent<CachingLoad>().version = ClickedOBJ.GetComponent<ItemInfo>().version;
 		
-		GameObject morePhoto = MoreWindow.transform.Find("content").gameObject;
+		GameObject moreContent = MoreWindow.transform.Find("content").gameObject;
 		GameObject Photo = MoreWindow.transform.Find("Photo").gameObject;
 		GameObject moreTitle = MoreWindow.transform.Find("title").gameObject;
 		GameObject itemPhoto = ClickedOBJ.transform.Find("Photo").gameObject;
-		GameObject item = ClickedOBJ.transform.Find("Title").gameObject;
+		GameObject itemTitle = ClickedOBJ.transform.Find("Title").gameObject;
 		
 		Photo.GetComponent<UITexture>().mainTexture =  itemPhoto.GetComponent<UITexture>().mainTexture;
 		
-		morePhoto.GetComponent<UILabel>().text = ClickedOBJ.GetComponent<ItemInfo>().content;
-		moreTitle.GetComponent<UILabel>().text = item.GetComponent<UILabel>().text;
+		moreContent.GetComponent<UILabel>().text = ClickedOBJ.GetComponent<ItemInfo>().content;
+		moreTitle.GetComponent<UILabel>().text = itemTitle.GetComponent<UILabel>().text;
         
 
         //讓按鈕存會讀取的ID url等訊息
@@ -552,10 +552,10 @@ public class ButtonFuntion : MonoBehaviour {
             IconDelete[i].SetActive(false);
         }
 
-        List<GameObject> obj = windowManerger.FavoritManager.GetComponent<FavoritManager>().UsedItem;
+        List<GameObject> usedItems = windowManerger.FavoritManager.GetComponent<FavoritManager>().UsedItem;
 
-        for (int i = 0; i < obj.Count; i++) {
-            obj[i].transform.GetComponent<UIButtonMessage>().functionName = "GetMore";
+        for (int i = 0; i < usedItems.Count; i++) {
+            usedItems[i].transform.GetComponent<UIButtonMessage>().functionName = "GetMore";
         }
        
         gameObject.SetActive(false);
@@ -586,9 +586,9 @@ public class ButtonFuntion : MonoBehaviour {
         List<GameObject> used_list = windowManerger.FavoritManager.GetComponent<FavoritManager>().UsedItem;
 
         for (int i = 0; i < deletelist.Count; i++) {
-            int ondex = used_list.IndexOf(deletelist[i]);
-            IconFrontList[ondex].SetActive(true);
-            IconFrontDeleteList[ondex].SetActive(false);
+            int index = used_list.IndexOf(deletelist[i]);
+            IconFrontList[index].SetActive(true);
+            IconFrontDeleteList[index].SetActive(false);
 
             deletelist[i].name = "nullItem";
         }
@@ -623,13 +623,13 @@ public class ButtonFuntion : MonoBehaviour {
 
         string email = SignLabel[0].value;
         string password = SignLabel[1].value;
-        string Sjpassword = SignLabel[2].value;
+        string confirmPassword = SignLabel[2].value;
 
         bool isEmail = System.Text.RegularExpressions.Regex.IsMatch(email,
             @"^([\w-\.]+)@((\[[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}\.)|(([\w-]+\.)+))([a-zA-Z]{2,4}|[0-9]{1,3})(\]?)$");
 
 
-        if (isEmail && password.Length >= 8 && password == Sjpassword)
+        if (isEmail && password.Length >= 8 && password == confirmPassword)
         {
             print("都對");
             Message.color = Color.white;
@@ -650,7 +650,7 @@ public class ButtonFuntion : MonoBehaviour {
             Message.text = "密碼太短!請輸入8-12個字元";
             Message.color = Color.red;
         }
-        else if (password != Sjpassword)
+        else if (password != confirmPassword)
         {
             Message.color = new Color(1f, 0f, 0f, 0.8f);         
             Message.text = "密碼輸入不一致請重新輸入!";
@@ -685,12 +685,12 @@ public class ButtonFuntion : MonoBehaviour {
         NeedLoginMessage.SetActive(true);
 
         SeriesItem.GetComponent<SeriesItemManeger>().SeriesListPage[0] = 0;
-        Transform FakeParent = SeriesItem.GetComponent<SeriesItemManeger>().SeriesList[0].transform.GetChild(0).GetChild(0);
+        Transform FavoriteContent = SeriesItem.GetComponent<SeriesItemManeger>().SeriesList[0].transform.GetChild(0).GetChild(0);
         SeriesItem.GetComponent<SeriesItemManeger>().SeriesList[0].SetActive(false);
         windowManerger.FavoriteMessage.SetActive(true);
-        for (int i = 0; i <= FakeParent.childCount - 1;i++ )
+        for (int i = 0; i <= FavoriteContent.childCount - 1;i++ )
         {
-            Destroy(FakeParent.GetChild(i).gameObject);
+            Destroy(FavoriteContent.GetChild(i).gameObject);
         }
         
         SeriesItem.GetComponent<SeriesItemManeger>().SeriesList[0].SetActive(true);

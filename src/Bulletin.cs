@@ -19,11 +19,11 @@ public class Bulletin : MonoBehaviour {
 		int Ran=Random.Range(1,6);
 		WWW wwwdata = new WWW ("http://bulletin.example/wshim.php?info_id="+Ran.ToString()+"&open_mode=unity");
 		yield return  wwwdata;
-		System.Collections.IList test = MiniJSON.Json.Deserialize(wwwdata.text) as System.Collections.IList;
+		System.Collections.IList entries = MiniJSON.Json.Deserialize(wwwdata.text) as System.Collections.IList;
 		// With no array entry the link stays unset; else the first entry must be a dictionary with
 		// info_url, and anything else throws and stops the coroutine before the photo loads.
-		if (test != null && test.Count > 0)
-			url=(test [0] as System.Collections.IDictionary) ["info_url"].ToString();
+		if (entries != null && entries.Count > 0)
+			url=(entries [0] as System.Collections.IDictionary) ["info_url"].ToString();
 		wwwdata = new WWW ("http://bulletin.example/_photo/Bulletin"+Ran.ToString()+".jpg");
 		yield return  wwwdata;
 		GetComponent<UnityEngine.UI.RawImage>().texture =wwwdata.texture;
